@@ -159,6 +159,10 @@ public partial class RMScript : RandomMap {
 	// populate the terrain list — a dictionary of all available terrains in the game
 	public Dictionary<string, TerrainData> terrainList = new Dictionary<string,TerrainData>();
 
+	// the mixes of the terrain in use
+	public string baseMix;
+	public string forestMix;
+
 	// Animal Dictionaries
 	public Dictionary<TerrainPickerRegionType, AnimalCollective> animalList = new Dictionary<TerrainPickerRegionType, AnimalCollective>();
 
@@ -174,6 +178,9 @@ public partial class RMScript : RandomMap {
     /// </summary>
     private int m_TechStatusActive = 2;
     private int m_TechStatusObtainable = 1;
+    // once-only flags of UtilsAH_InitAttackManagement and UtilsAH_SetMaxDeployedTroopCount
+    private bool m_AttackManagementSet = false;
+    private bool m_MaxTroopCountSet = false;
 
 	// Techs that the game starts the player off with
 	//              village1      village2    village3     village4    packrats	 assertelite  escortstart  nuggie1
@@ -189,6 +196,9 @@ public partial class RMScript : RandomMap {
 	                                            { 1573, 1574, 1575 },	// york
 	                                            { 2365, 2366, 2367 } };	// nugg
 	
+	// unit name prefix of each civ, in the rows of m_TechData_Age
+	private string[] m_CivUnitPrefix = new string[]{ "Gr", "Ja", "Ce", "No", "Ch", "He", "Yo", "Nu" };
+
 	// what technologies  use to instantly age us to a champion age (these also set age improvements)
 	// These are the 'real' techs obtained in the ZR
 	private int[,] m_TechData_ChampionAge = new int[,]{ { 0, 1498, 1179 }, 		// Greek
@@ -260,6 +270,8 @@ public partial class RMScript : RandomMap {
 	private Class playerGroupingClass = new Class("player Grouping");
 
 	//Player IDs & Team IDs
+	// the quest's own player
+	private int playerID = 1;
 	private int allyPlayerID = 3;
 	/// <summary>
 	/// Drawn once per map from RandInt(2, 4); every wave and the ram strike use this player, so all

@@ -59,6 +59,7 @@ public partial class RMScript : RandomMap {
     }
 
     public void TriggerEffect_ModifyUnit() {
+        RandomMap.AddTriggerEffect("Modify Unit");
     }
 
     /// <summary>
@@ -89,7 +90,7 @@ public partial class RMScript : RandomMap {
     }
 
     public void TriggerEffect_PlayerDestroyAllUnits(int playerID) {
-        RandomMap.AddTriggerEffect("Player Destroy All Buildings");
+        RandomMap.AddTriggerEffect("Player Destroy All Units");
         RandomMap.SetTriggerEffectParamInt("Player", playerID);
     }
 
@@ -276,6 +277,73 @@ public partial class RMScript : RandomMap {
     }
 
     #endregion
+
+    #region =========================================== TRIGGER API : CONDITIONS ===========================================
+
+    public void TriggerCondition_Timer(float seconds) {
+        RandomMap.AddTriggerCondition("Timer");
+        RandomMap.SetTriggerConditionParamFloat("Seconds", seconds);
+    }
+
+    public void TriggerCondition_ArmyOwned(int armyPlayerID, int armyID, int playerID) {
+        RandomMap.AddTriggerCondition("Army Owned");
+        RandomMap.SetTriggerConditionParamArmy("SrcArmy", armyPlayerID, armyID);
+        RandomMap.SetTriggerConditionParamInt("PlayerID", playerID);
+    }
+
+    public void TriggerCondition_ArmyIsDead(int armyPlayerID, int armyID) {
+        RandomMap.AddTriggerCondition("Army Is Dead");
+        RandomMap.SetTriggerConditionParamArmy("SrcArmy", armyPlayerID, armyID);
+    }
+
+    public void TriggerCondition_ArmyDistanceToPoint(int armyPlayerID, int armyID, string strPos, string strOp, float dist) {
+        RandomMap.AddTriggerCondition("Army Distance to Point");
+        RandomMap.SetTriggerConditionParamArmy("SrcArmy", armyPlayerID, armyID);
+        RandomMap.SetTriggerConditionParam("DstPoint", strPos);
+        RandomMap.SetTriggerConditionParam("Op", strOp);
+        RandomMap.SetTriggerConditionParamFloat("Dist", dist);
+    }
+
+    public void TriggerCondition_QuestVarCheck(string strQuestVar, string strOp, int val) {
+        RandomMap.AddTriggerCondition("Quest Var Check");
+        RandomMap.SetTriggerConditionParam("QVName", strQuestVar);
+        RandomMap.SetTriggerConditionParam("Op", strOp);
+        RandomMap.SetTriggerConditionParamInt("Value", val);
+    }
+
+    public void TriggerCondition_PlayerPopulation(int playerID, string strOp, int val) {
+        RandomMap.AddTriggerCondition("Player Population");
+        RandomMap.SetTriggerConditionParamInt("PlayerID", playerID);
+        RandomMap.SetTriggerConditionParam("Op", strOp);
+        RandomMap.SetTriggerConditionParamInt("Value", val);
+    }
+
+    public void TriggerCondition_PlayerUnitCount(int playerID, string strUnit, string strOp, int val) {
+        RandomMap.AddTriggerCondition("Player Unit Count");
+        RandomMap.SetTriggerConditionParamInt("PlayerID", playerID);
+        RandomMap.SetTriggerConditionParam("ProtoUnit", strUnit);
+        RandomMap.SetTriggerConditionParam("Op", strOp);
+        RandomMap.SetTriggerConditionParamInt("Value", val);
+    }
+
+    public void TriggerCondition_PlayerLevel(int playerID, string strOp, int val) {
+        RandomMap.AddTriggerCondition("Player Level");
+        RandomMap.SetTriggerConditionParamInt("PlayerID", playerID);
+        RandomMap.SetTriggerConditionParam("Op", strOp);
+        RandomMap.SetTriggerConditionParamInt("Value", val);
+    }
+
+    #endregion
+
+    /// <summary>
+    /// Creates the trigger and makes it the current one, so the conditions and effects added next
+    /// land on it; returns its ID.
+    /// </summary>
+    public int CreateTrigger(string strName, bool bActive) {
+        int id = RandomMap.AddTrigger(strName);
+        RandomMap.SetTriggerActive(bActive);
+        return id;
+    }
 
     /// <summary>
     /// Sets ATTACK_COMPLETE to 0 at start, once per script run, so deploy conditions can pass
@@ -587,6 +655,130 @@ public partial class RMScript : RandomMap {
         }
     }
 
+    /// <summary>
+    /// Passes a maintain count of 0, so no unit-count condition is added.
+    /// </summary>
+    public int UtilsCT_spawnAndReliablyMove(int nPlayer, string strName, Dictionary<string, int> units, float nDelay, int nLoopInterval, Vector<float> spawnPos, Vector<float> targetPos, bool bLoopArmyCheck, string strStance) {
+        return this.UtilsCT_spawnAndReliablyMove(nPlayer, strName, units, nDelay, nLoopInterval, spawnPos, targetPos, bLoopArmyCheck, strStance, 0);
+    }
+
+    /// <summary>
+    /// A wave of nPlayer's army strName: deployed at spawnPos after nDelay, moved to targetPos by
+    /// a move that restarts itself, and deployed again nLoopInterval seconds after each deploy
+    /// (with bLoopArmyCheck, only once the army is dead). Returns the deploy trigger, so a
+    /// condition the caller adds to it gates this wave alone.
+    /// </summary>
+    public int UtilsCT_spawnAndReliablyMove(int nPlayer, string strName, Dictionary<string, int> units, float nDelay, int nLoopInterval, Vector<float> spawnPos, Vector<float> targetPos, bool bLoopArmyCheck, string strStance, int nMaintainCount) {
+        UtilsAH_InitAttackManagement();
+        int trackingIndex = m_CurrentCTTriggerIndex;
+        m_CurrentCTTriggerIndex += 1;
+        int armyID = RandomMap.CreateArmy(nPlayer, strName);
+        string strSpawnLoc = RandomMap.GetTriggerLocationString(spawnPos.X, spawnPos.Z);
+        string strTargetLoc = RandomMap.GetTriggerLocationString(targetPos.X, targetPos.Z);
+        List<UnitDataSet> unitData = new List<UnitDataSet>();
+        foreach (KeyValuePair<string, int> unit in units) {
+            unitData.Add(new UnitDataSet { UnitType = unit.Key, UnitCount = unit.Value, MaintainCount = nMaintainCount });
+        }
+        int deployTrigger = UtilsAH_AddTrigger_DEPLOY2(armyID, nPlayer, unitData, strSpawnLoc, trackingIndex);
+        TriggerEffect_ArmySetStance(nPlayer, armyID, strStance);
+        UtilsAH_AddTrigger_DELAY(nDelay, deployTrigger, trackingIndex);
+        UtilsAH_AddTrigger_MOVEMENT(armyID, nPlayer, new List<string> { strTargetLoc }, true, deployTrigger, trackingIndex, strSpawnLoc, false);
+        UtilsAH_AddTrigger_LOOP(nLoopInterval, deployTrigger, trackingIndex, armyID, nPlayer, bLoopArmyCheck);
+        return deployTrigger;
+    }
+
+    /// <summary>
+    /// The player's civ prefix, "_" and the suffix: "Bldg_Market" gives "Gr_Bldg_Market" for a
+    /// Greek player.
+    /// </summary>
+    public string UtilsCH_GetPlayerCivUnitBySuffix(int playerID, string strSuffix) {
+        return m_CivUnitPrefix[RandomMap.GetPlayerCiv(playerID)] + "_" + strSuffix;
+    }
+
+    public string UtilsCH_GetTownCenter(int playerID) {
+        return UtilsCH_GetPlayerCivUnitBySuffix(playerID, "Bldg_TownCenter");
+    }
+
+    public string UtilsCH_GetGuardtower(int playerID) {
+        return UtilsCH_GetPlayerCivUnitBySuffix(playerID, "Bldg_GuardTower");
+    }
+
+    public string UtilsCH_GetWatchtower(int playerID) {
+        return UtilsCH_GetPlayerCivUnitBySuffix(playerID, "Bldg_LookoutTower");
+    }
+
+    public string UtilsCH_GetHouse(int playerID) {
+        return UtilsCH_GetPlayerCivUnitBySuffix(playerID, "Bldg_House");
+    }
+
+    public string UtilsCH_GetVillager(int playerID) {
+        return UtilsCH_GetPlayerCivUnitBySuffix(playerID, "Civ_Villager");
+    }
+
+    /// <summary>
+    /// Replaces strUnit ("Ce_Bldg_Market") by the same unit of the player's civ.
+    /// </summary>
+    public void UtilsCH_ReplaceUnitToMatchPlayerCiv(string strUnit, int playerID) {
+        RandomMap.AddObjectReplacement(strUnit, UtilsCH_GetPlayerCivUnitBySuffix(playerID, strUnit.Substring(strUnit.IndexOf('_') + 1)));
+    }
+
+    /// <summary>
+    /// The tech that advances the player's civ to age 2, 3 or 4.
+    /// </summary>
+    public int UtilsCH_GetAgeTechID(int playerID, int age) {
+        return m_TechData_Age[RandomMap.GetPlayerCiv(playerID), age - 2];
+    }
+
+    public string UtilsCH_GetCivUnitByClassAndRole(int playerID, UnitClassType unitClass, UnitRoleType unitRole) {
+        return UtilsCH_GetPlayerCivUnitBySuffix(playerID, unitClass + "_" + unitRole);
+    }
+
+    /// <summary>
+    /// Gives playerID the techs the game starts the player off with, as soon as the game runs.
+    /// </summary>
+    private void UtilsGT_PreInit() {
+        CreateTrigger("UtilsGT_PreInit", true);
+        RandomMap.SetTriggerRunImmediately(true);
+        foreach (int techID in m_TechData_Start) {
+            TriggerEffect_SetTechStatus(playerID, techID, m_TechStatusActive);
+        }
+    }
+
+    /// <summary>
+    /// One trigger a guild tier: once playerID reaches the tier's level, the tier is set in
+    /// _gtPlayerTier.
+    /// </summary>
+    private void UtilsGT_Init() {
+        for (int tier = 1; tier <= _gtMaxPlayerLevel / _gtLevelsPerTier; tier++) {
+            CreateTrigger("UtilsGT_" + _gtCurrentTrackingIndex, true);
+            _gtCurrentTrackingIndex += 1;
+            TriggerCondition_PlayerLevel(playerID, ">=", tier * _gtLevelsPerTier);
+            TriggerEffect_QuestVarSet(_gtPlayerTier, tier);
+        }
+    }
+
+    /// <summary>
+    /// With bPopulate, fills terrainList first. Then puts a random terrain of the region (null:
+    /// any region) in use.
+    /// </summary>
+    public void GetRandomTerrain(bool bPopulate, TerrainPickerRegionType? region) {
+        if (bPopulate) {
+            terrainList["Greek Inland"] = new TerrainData { BaseMix = "greek_inland_grass", ForestMix = "greek_inland_forest", Region = TerrainPickerRegionType.Greek };
+        }
+        List<string> names = new List<string>();
+        foreach (KeyValuePair<string, TerrainData> terrain in terrainList) {
+            if (region == null || terrain.Value.Region == region) {
+                names.Add(terrain.Key);
+            }
+        }
+        this.GetTerrain(names[RandomMap.RandInt(0, names.Count - 1)]);
+    }
+
+    public void GetTerrain(string strName) {
+        baseMix = terrainList[strName].BaseMix;
+        forestMix = terrainList[strName].ForestMix;
+    }
+
     // MAIN
     public override void Main() {
         UtilsGT_PreInit();
@@ -647,4 +839,38 @@ public partial class RMScript : RandomMap {
 
         UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Civ_Caravan", 1);
     }
+}
+
+public class UnitDataSet {
+    public string UnitType;
+    public int UnitCount;
+    public int MaintainCount;
+}
+
+public enum UnitClassType {
+    Infantry,
+    Cavalry,
+    Siege
+}
+
+public enum UnitRoleType {
+    AntiCavalry,
+    AntiInfantry,
+    Ram
+}
+
+public enum TerrainPickerRegionType {
+    Greek
+}
+
+/// <summary>
+/// The mixes a terrain paints with: the open ground and the forest.
+/// </summary>
+public class TerrainData {
+    public string BaseMix;
+    public string ForestMix;
+    public TerrainPickerRegionType Region;
+}
+
+public class AnimalCollective {
 }
