@@ -404,14 +404,14 @@ public partial class RMScript : RandomMap {
     /// bLoopArmyCheck, a new wave also waits until the army is dead.
     /// </summary>
     private void UtilsAH_AddTrigger_LOOP(float nLoopInterval, int triggerToDeployTroops, int TrackingIndex, int nArmyID, int nPlayer, bool bLoopArmyCheck) {
-        int temp = CreateTrigger("UtilsAH_A" + TrackingIndex + "_LOOP", false);
+        int loopTrigger = CreateTrigger("UtilsAH_A" + TrackingIndex + "_LOOP", false);
         TriggerCondition_Timer(nLoopInterval);
         TriggerEffect_FireEvent(triggerToDeployTroops);
         if (bLoopArmyCheck) {
             TriggerCondition_ArmyIsDead(nPlayer, nArmyID);
         }
         RandomMap.SwitchToTrigger(triggerToDeployTroops);
-        TriggerEffect_FireEvent(temp);
+        TriggerEffect_FireEvent(loopTrigger);
     }
 
     /// <summary>
@@ -544,7 +544,7 @@ public partial class RMScript : RandomMap {
     /// first so its ID can be referenced.
     /// </summary>
     private void UtilsAH_AddTrigger_DROPOFF(int nTransportArmyID, int nDropArmyID, int nPlayer, List<UnitDataSet> UnitData, string strDropLoc, string strAttackLoc, int triggerToDeployTroops, int TrackingIndex) {
-        int temp = CreateTrigger("UtilsAH_A" + TrackingIndex + "_DROPOFF_ATTACK", false);
+        int attackTrigger = CreateTrigger("UtilsAH_A" + TrackingIndex + "_DROPOFF_ATTACK", false);
         TriggerEffect_ArmyMove(nPlayer, nDropArmyID, strAttackLoc, "true");
         int dropOffTrigger = CreateTrigger("UtilsAH_A" + TrackingIndex + "_DROPOFF", false);
         foreach (UnitDataSet set in UnitData) {
@@ -560,7 +560,7 @@ public partial class RMScript : RandomMap {
         if (nTransportArmyID > 0) {
             TriggerCondition_ArmyDistanceToPoint(nPlayer, nTransportArmyID, strDropLoc, "<", 5.0f);
         }
-        TriggerEffect_FireEvent(temp);
+        TriggerEffect_FireEvent(attackTrigger);
         RandomMap.SwitchToTrigger(triggerToDeployTroops);
         TriggerEffect_FireEvent(dropOffTrigger);
     }
