@@ -11,7 +11,7 @@ public partial class RMScript : RandomMap {
 		// Activate an initial trigger to watch for players advancing past age 1
 		CreateTrigger( "ageUpPlayer", true );
 		// Automatically age up players who are already currently past age 1
-		TriggerEffect_SetTechStatus( playerID, UtilsCH_GetAgeTechID( 1, 2 ), 2 );
+		TriggerEffect_SetTechStatus( playerID, UtilsCH_GetAgeTechID( playerID, 2 ), m_TechStatusActive );
 		
 		// EXTRA DE POP
 		CreateTrigger( "modifyMarketPop", true );
@@ -174,7 +174,7 @@ public partial class RMScript : RandomMap {
     private int m_CurrentCHTriggerIndex = 1001;
     /// <summary>
     /// Tech status values used by triggers: 2 marks a tech active and 1 marks it obtainable,
-    /// matching the 2 passed to TriggerEffect_SetTechStatus.
+    /// as passed to TriggerEffect_SetTechStatus.
     /// </summary>
     private int m_TechStatusActive = 2;
     private int m_TechStatusObtainable = 1;

@@ -816,7 +816,7 @@ public partial class RMScript : RandomMap {
     /// <summary>
     /// These replacements are registered before InitializeFromScenario loads the scenario file in
     /// Main. Town centre, towers, house, villager and the Gr barracks follow allyPlayerID's
-    /// civilization; the Ce market, military buildings and caravan follow player 1.
+    /// civilization; the Ce market, military buildings and caravan follow playerID's.
     /// </summary>
     private void preInitSetup() {
 
@@ -832,12 +832,12 @@ public partial class RMScript : RandomMap {
         AddObjectReplacement("Gr_Bldg_House", UtilsCH_GetHouse(allyPlayerID));
         AddObjectReplacement("Gr_Civ_Villager", UtilsCH_GetVillager(allyPlayerID));
 
-        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_Market", 1);
-        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_Barracks", 1);
-        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_ArcheryRange", 1);
-        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_Stables", 1);
+        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_Market", playerID);
+        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_Barracks", playerID);
+        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_ArcheryRange", playerID);
+        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Bldg_Stables", playerID);
 
-        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Civ_Caravan", 1);
+        UtilsCH_ReplaceUnitToMatchPlayerCiv("Ce_Civ_Caravan", playerID);
     }
 }
 
